@@ -1,0 +1,9 @@
+using UnityEngine;
+
+
+namespace Assets.Scripts.Game.Cars
+{
+    public class CarAudio : MonoBehaviour
+    {
+    }
+}
