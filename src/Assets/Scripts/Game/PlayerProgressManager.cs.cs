@@ -57,7 +57,7 @@ namespace Assets.Scripts.Game
 			{
 				string plainText = PlayerPrefs.GetString("PlayerSaveData");
 				
-				string result = AES.Decrypt(plainText, "");
+				string result = AES.Decrypt(plainText, "SAVE_ENCRYPTION_KEY");
 
 				FillModels(result);
 

@@ -1,0 +1,8 @@
+namespace Assets.Scripts.Game
+{
+    public enum GarageCameraPosition
+    {
+        MainMenu,
+        GaragePanel
+    }
+}

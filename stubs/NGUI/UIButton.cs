@@ -1,0 +1,6 @@
+// Stand-in for NGUI's UIButton: a marker.
+using UnityEngine;
+
+public class UIButton : MonoBehaviour
+{
+}
