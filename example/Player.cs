@@ -84,9 +84,9 @@ public static class Player
     }
 
     /// <summary>The active object of that name, or of a path that ends in it; the newest where several match.</summary>
-    public static GameObject Find(string path)
+    public static GameObject Find(string path, bool includeInactive = false)
     {
-        return Host.RootObjects.SelectMany(r => r.GetComponentsInChildren<Transform>())
+        return Host.RootObjects.SelectMany(r => r.GetComponentsInChildren<Transform>(includeInactive))
             .LastOrDefault(t => (PathOf(t) + "/").EndsWith("/" + path.Trim('/') + "/"))?.gameObject;
     }
 

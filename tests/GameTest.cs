@@ -45,6 +45,11 @@ public abstract class GameTest : IDisposable
         return Player.Find(path).GetComponent<UILabel>().text;
     }
 
+    protected static bool IsActive(string path)
+    {
+        return Player.Find(path, true).activeInHierarchy;
+    }
+
     protected bool IsOpen(string viewName)
     {
         return Game.DisplayManager.GetView(viewName) != null;
