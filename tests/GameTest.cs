@@ -26,6 +26,7 @@ public abstract class GameTest : IDisposable
 
     protected void Boot()
     {
+        UnityEngine.Random.InitState(7);
         Game = Player.Boot(_save);
     }
 

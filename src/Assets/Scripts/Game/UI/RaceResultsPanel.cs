@@ -28,6 +28,7 @@ namespace Assets.Scripts.Game.UI
         private List<UiRaceResultPlayerItem> _raceResultItems;
 
         private int _moneyToAdd;
+        private int _playerMoneyToAdd;
         private int _xpPointsToAdd;
 
         public override void Initialize(GameManager gameManager, string viewName)
@@ -96,7 +97,8 @@ namespace Assets.Scripts.Game.UI
                     }
 
                     // Only the player's own row credits money and XP and fills the earned labels.
-                    // _xpPointsToAdd keeps the player's amount for the exit and ad paths.
+                    // _playerMoneyToAdd and _xpPointsToAdd keep the player's amounts for the exit
+                    // and ad paths.
                     if (first == this.GameManager.GameLevelManager.PlayerCar)
                     {
                         this.GameManager.PlayerProgressManager.AddMoney(this._moneyToAdd);
@@ -104,6 +106,7 @@ namespace Assets.Scripts.Game.UI
                         this.MoneyEarnedLabel.text = this._moneyToAdd.ToString();
                         this.XPPointsLabel.text = xp.ToString();
                         this._xpPointsToAdd = xp;
+                        this._playerMoneyToAdd = this._moneyToAdd;
                     }
 
                     item.Initialize(place, first.PlayerName, xp);
@@ -151,6 +154,7 @@ namespace Assets.Scripts.Game.UI
                         this.MoneyEarnedLabel.text = this._moneyToAdd.ToString();
                         this.XPPointsLabel.text = xp.ToString();
                         this._xpPointsToAdd = xp;
+                        this._playerMoneyToAdd = this._moneyToAdd;
                     }
 
                     item.Initialize(this._raceResultItems.Count + 1, first.PlayerName, xp);
@@ -191,12 +195,12 @@ namespace Assets.Scripts.Game.UI
         private void X2Clicked(GameObject go)
         {
             this.GameManager.AdsManager.AdWasShown += this.OnX2ShowAdFinished;
-            this.GameManager.AdsManager.ShowRewardedAd(_moneyToAdd, _xpPointsToAdd);
+            this.GameManager.AdsManager.ShowRewardedAd(_playerMoneyToAdd, _xpPointsToAdd);
         }
 
         private void ExitClicked(GameObject go)
         {
-            this.GameManager.LoadMainMenu(new Dictionary<string, object>() { { "XpPointsAdded", this._xpPointsToAdd }, { "MoneyAdded", this._moneyToAdd } });
+            this.GameManager.LoadMainMenu(new Dictionary<string, object>() { { "XpPointsAdded", this._xpPointsToAdd }, { "MoneyAdded", this._playerMoneyToAdd } });
             this.Hide();
         }
 
@@ -217,13 +221,13 @@ namespace Assets.Scripts.Game.UI
                                                       },
                                                       {
                                                           "MoneyAdded",
-                                                          this._moneyToAdd * 2
+                                                          this._playerMoneyToAdd * 2
                                                       }
                                                   });
             }
             else
             {
-                this.GameManager.LoadMainMenu(new Dictionary<string, object>() { { "XpPointsAdded", this._xpPointsToAdd }, { "MoneyAdded", this._moneyToAdd } });
+                this.GameManager.LoadMainMenu(new Dictionary<string, object>() { { "XpPointsAdded", this._xpPointsToAdd }, { "MoneyAdded", this._playerMoneyToAdd } });
             }
 
             this.Hide();
