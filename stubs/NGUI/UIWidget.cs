@@ -4,12 +4,6 @@ using UnityEngine;
 public class UIWidget : MonoBehaviour
 {
     public Color color = Color.white;
-
-    public float alpha
-    {
-        get { return color.a; }
-        set { color.a = value; }
-    }
 }
 
 public class UILabel : UIWidget

@@ -8,11 +8,11 @@ namespace UnityEngine.Purchasing
 {
     public enum ProductType { Consumable, NonConsumable, Subscription }
 
-    public enum PurchaseProcessingResult { Complete, Pending }
+    public enum PurchaseProcessingResult { Complete }
 
     public enum PurchaseFailureReason { PaymentDeclined }
 
-    public enum InitializationFailureReason { PurchasingUnavailable, NoProductsAvailable, AppNotKnown }
+    public enum InitializationFailureReason { PurchasingUnavailable }
 
     public class ProductDefinition
     {
@@ -57,7 +57,6 @@ namespace UnityEngine.Purchasing
     public interface IStoreController
     {
         ProductCollection products { get; }
-        void InitiatePurchase(Product product);
         void InitiatePurchase(string productId);
     }
 
@@ -150,14 +149,9 @@ namespace UnityEngine.Purchasing
 
         public ProductCollection products { get; private set; }
 
-        public void InitiatePurchase(Product product)
-        {
-            _listener.OnPurchaseFailed(product, PurchaseFailureReason.PaymentDeclined);
-        }
-
         public void InitiatePurchase(string productId)
         {
-            InitiatePurchase(products.WithID(productId));
+            _listener.OnPurchaseFailed(products.WithID(productId), PurchaseFailureReason.PaymentDeclined);
         }
     }
 }

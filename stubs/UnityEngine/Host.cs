@@ -47,7 +47,6 @@ namespace UnityEngine
             Scenes.Clear();
             Input.Held.Clear();
             Input.Down.Clear();
-            Input.Up.Clear();
             Physics.Reset();
             PendingLevel = null;
             QuitRequested = false;
@@ -69,7 +68,6 @@ namespace UnityEngine
         public static void ReleaseKey(KeyCode key)
         {
             Input.Held.Remove(key);
-            Input.Up.Add(key);
         }
 
         /// <summary>Runs frames for the given game time (at least one).</summary>
@@ -92,7 +90,6 @@ namespace UnityEngine
             CallAll("OnGUI");
             ResumeCoroutines(true);
             Input.Down.Clear();
-            Input.Up.Clear();
             foreach (var obj in Doomed.ToList())
                 DestroyNow(obj);
             Doomed.Clear();

@@ -42,8 +42,6 @@ namespace UnityEngine
             return go;
         }
 
-        public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
-
         public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
 
         public static Object FindObjectOfType(Type type)
@@ -210,8 +208,6 @@ namespace UnityEngine
                     Host.Send(behaviour, value ? "OnEnable" : "OnDisable", null);
             }
         }
-
-        public bool isActiveAndEnabled { get { return _enabled && gameObject.activeInHierarchy; } }
     }
 
     public class MonoBehaviour : Behaviour
@@ -225,8 +221,6 @@ namespace UnityEngine
         {
             return StartCoroutine((IEnumerator)Host.Send(this, methodName, value));
         }
-
-        public void StopAllCoroutines() { Host.StopCoroutines(this); }
     }
 
     public class YieldInstruction

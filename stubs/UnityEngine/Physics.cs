@@ -17,7 +17,6 @@ namespace UnityEngine
     public class Rigidbody : Component
     {
         public Vector3 velocity;
-        public Vector3 angularVelocity;
         public float mass = 1;
 
         public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
@@ -37,7 +36,6 @@ namespace UnityEngine
         public bool isTrigger;
         public Vector3 center;
         public Vector3 size = Vector3.one;
-        public PhysicMaterial material;
 
         public Rigidbody attachedRigidbody { get { return GetComponentInParent<Rigidbody>(); } }
 

@@ -38,12 +38,9 @@ namespace Assets.Scripts.Game.Tools
         public static void AddListString(JSONObject json, List<string> list, string fieldName)
         {
             JSONObject array = JSONObject.arr;
-            if (list != null)
+            foreach (string item in list)
             {
-                foreach (string item in list)
-                {
-                    array.Add(item);
-                }
+                array.Add(item);
             }
             json.AddField(fieldName, array);
         }
