@@ -84,6 +84,17 @@ public class RaceTests : GameTest
     }
 
     [Fact]
+    public void ARaceLeftAloneIsFoughtUntilTheResultsOpen()
+    {
+        StartRace(true);
+        for (var i = 0; i < 300 && !Level.RaceFinished; i++)
+            Host.Run(1);
+        Assert.True(Level.RaceFinished);
+        Assert.True(Level.AllCars.Count(c => c.Health < 100) >= 2);
+        Assert.True(IsOpen("RaceResultsPanel"));
+    }
+
+    [Fact]
     public void MeshDamageCostsHealthTimes25AndAtZeroTheCarIsWreckedAndBrakes()
     {
         StartRace();

@@ -1,56 +1,57 @@
 // Stand-in for the vehicle physics package's VehicleController: a plain arcade car on its Rigidbody.
 using UnityEngine;
 
-namespace EVP;
-
-[RequireComponent(typeof(Rigidbody))]
-public class VehicleController : MonoBehaviour
+namespace EVP
 {
-    public float steerInput;
-    public float throttleInput;
-    public float brakeInput;
-
-    private Rigidbody _body;
-
-    public float speed
+    [RequireComponent(typeof(Rigidbody))]
+    public class VehicleController : MonoBehaviour
     {
-        get { return Vector3.Dot(_body.velocity, transform.forward); }
-    }
+        public float steerInput;
+        public float throttleInput;
+        public float brakeInput;
 
-    private void OnEnable()
-    {
-        _body = GetComponent<Rigidbody>();
-    }
+        private Rigidbody _body;
 
-    private void FixedUpdate()
-    {
-        float dt = Time.fixedDeltaTime;
-        Vector3 v = _body.velocity;
-        float forward = Vector3.Dot(v, transform.forward);
-        float side = Vector3.Dot(v, transform.right);
-        float up = Vector3.Dot(v, transform.up);
+        public float speed
+        {
+            get { return Vector3.Dot(_body.velocity, transform.forward); }
+        }
 
-        forward = Mathf.Clamp(forward + throttleInput * 12f * dt, -15f, 45f);
-        forward = Mathf.MoveTowards(forward, 0, brakeInput * 20f * dt);
-        if (throttleInput == 0)
-            forward = Mathf.MoveTowards(forward, 0, 0.5f * dt);
+        private void OnEnable()
+        {
+            _body = GetComponent<Rigidbody>();
+        }
 
-        Vector3 angles = transform.eulerAngles;
-        angles.y += steerInput * forward * 3f * dt;
-        transform.eulerAngles = angles;
+        private void FixedUpdate()
+        {
+            float dt = Time.fixedDeltaTime;
+            Vector3 v = _body.velocity;
+            float forward = Vector3.Dot(v, transform.forward);
+            float side = Vector3.Dot(v, transform.right);
+            float up = Vector3.Dot(v, transform.up);
 
-        _body.velocity = transform.forward * forward + transform.right * (side * 0.1f) + transform.up * up;
-    }
+            forward = Mathf.Clamp(forward + throttleInput * 12f * dt, -15f, 45f);
+            forward = Mathf.MoveTowards(forward, 0, brakeInput * 20f * dt);
+            if (throttleInput == 0)
+                forward = Mathf.MoveTowards(forward, 0, 0.5f * dt);
 
-    private void OnCollisionEnter(Collision collision)
-    {
-        Vector3 away = transform.position - collision.transform.position;
-        away.y = 0;
-        away = away.sqrMagnitude > 0 ? away.normalized : -transform.forward;
-        Vector3 v = _body.velocity;
-        float into = Vector3.Dot(v, away);
-        if (into < 0)
-            v -= away * into;
-        _body.velocity = (v + away * (collision.relativeVelocity.magnitude * 0.5f)) * 0.7f;
+            Vector3 angles = transform.eulerAngles;
+            angles.y += steerInput * forward * 3f * dt;
+            transform.eulerAngles = angles;
+
+            _body.velocity = transform.forward * forward + transform.right * (side * 0.1f) + transform.up * up;
+        }
+
+        private void OnCollisionEnter(Collision collision)
+        {
+            Vector3 away = transform.position - collision.transform.position;
+            away.y = 0;
+            away = away.sqrMagnitude > 0 ? away.normalized : -transform.forward;
+            Vector3 v = _body.velocity;
+            float into = Vector3.Dot(v, away);
+            if (into < 0)
+                v -= away * into;
+            _body.velocity = (v + away * (collision.relativeVelocity.magnitude * 0.5f)) * 0.7f;
+        }
     }
 }

@@ -1,14 +1,15 @@
 // Stand-in for the vehicle physics package's VehicleDamage: damage grows with each impact's speed.
 using UnityEngine;
 
-namespace EVP;
-
-public class VehicleDamage : MonoBehaviour
+namespace EVP
 {
-    public float meshDamage;
-
-    private void OnCollisionEnter(Collision collision)
+    public class VehicleDamage : MonoBehaviour
     {
-        meshDamage += collision.relativeVelocity.magnitude * 0.02f;
+        public float meshDamage;
+
+        private void OnCollisionEnter(Collision collision)
+        {
+            meshDamage += collision.relativeVelocity.magnitude * 0.02f;
+        }
     }
 }
