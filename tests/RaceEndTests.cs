@@ -22,14 +22,19 @@ public class RaceEndTests : GameTest
         Host.Frame();
     }
 
+    private void AssertTheResultsReplacedTheHud()
+    {
+        Assert.True(Level.RaceFinished);
+        Assert.False(IsOpen("GameHudPanel"));
+        Assert.True(IsOpen("RaceResultsPanel"));
+    }
+
     [Fact]
     public void TheRaceEndsWhenThePlayerIsWrecked()
     {
         Level.PlayerCar.MakeDamage(100);
         Host.Frame();
-        Assert.True(Level.RaceFinished);
-        Assert.False(IsOpen("GameHudPanel"));
-        Assert.True(IsOpen("RaceResultsPanel"));
+        AssertTheResultsReplacedTheHud();
     }
 
     [Fact]
@@ -42,9 +47,7 @@ public class RaceEndTests : GameTest
         Host.Frame();
         Assert.True(Level.LevelTime > time);
         WreckRivals(1);
-        Assert.True(Level.RaceFinished);
-        Assert.False(IsOpen("GameHudPanel"));
-        Assert.True(IsOpen("RaceResultsPanel"));
+        AssertTheResultsReplacedTheHud();
     }
 
     [Fact]

@@ -111,7 +111,7 @@ namespace UnityEngine
 
         private static IEnumerable<MonoBehaviour> Live()
         {
-            return Behaviours.ToList().Where(b => !b._destroyed && b.enabled && b.gameObject.activeInHierarchy);
+            return Behaviours.ToList().Where(b => !b._destroyed && IsLive(b));
         }
 
         private static void CallAll(string message)
