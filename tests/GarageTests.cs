@@ -53,6 +53,7 @@ public class GarageTests : GameTest
         Click("RightArrowButton");
         Assert.False(Player.Find("LockedSprite").GetComponent<UISprite>().enabled);
         Assert.Equal("Locked 10000$ to buy", Label("LockedLabel"));
+        Assert.Equal("Buy 10000 $", Label("BuyNowButtonLabel"));
     }
 
     [Theory]

@@ -49,6 +49,9 @@ public class MenuTests : GameTest
         Boot();
         Assert.True(Progress.CurrentSave.DisableMusic);
         Assert.Equal(0, Game.SoundManager.MusicAudioSource.volume);
+        Click("SettingsButton");
+        Assert.Equal(new[] { "Music", "Off", "Sound", "Off" }, new[] { Label("MusicOption/NameLabel"), Label("MusicOption/ButtonLabel"), Label("SoundOption/NameLabel"), Label("SoundOption/ButtonLabel") });
+        Click("OkButton");
         StartRace();
         foreach (var car in Level.Cars)
         {

@@ -1,5 +1,6 @@
 using System.Linq;
 using Assets.Scripts.Game.Cars;
+using Assets.Scripts.Game.UI;
 using UnityEngine;
 using UnityEngine.Advertisements;
 using Xunit;
@@ -54,7 +55,8 @@ public class RaceEndTests : GameTest
     public void ResultsRankTheCarsAndPayThePlayersPlaceIntoTheSave()
     {
         WreckRivals(4);
-        Assert.Equal(5, Player.Find("RaceResultsPlayersGrid").transform.childCount);
+        var places = Player.Find("RaceResultsPlayersGrid").GetComponentsInChildren<UiRaceResultPlayerItem>().Select(item => item.PlaceLabel.text);
+        Assert.Equal(new[] { "1", "2", "3", "4", "5" }, places.OrderBy(place => place));
         Assert.Equal("1", Label("0_player_stat/PlaceLabel"));
         Assert.Equal(Progress.CurrentSave.PlayerName, Label("0_player_stat/NameLabel"));
         Assert.Equal("80", Label("0_player_stat/PointsLabel"));

@@ -137,6 +137,7 @@ namespace Assets.Scripts.Game {
                             RaceFinished = true;
                         }
                     } else if (Cars.Count == 1 && Cars[0] == PlayerCar) {
+                        OutCars.Add(car);
                         if (!RaceFinished) {
                             _gameManager.DisplayManager.CloseView("GameHudPanel");
                             _gameManager.DisplayManager.ShowView("RaceResultsPanel");

@@ -53,13 +53,12 @@ namespace Assets.Scripts.Game.UI
                 {
                     this.LockedSprite.enabled = false;
                     this.LockedLabel.text = Localization.Get("car_locked") + " " + carData.Price + "$ to buy";
+                    this.BuyNowButtonLabel.text = Localization.Get("buy") + " " + carData.Price + " $";
                 }
                 else
                 {
                     this.LockedSprite.enabled = true;
                     this.LockedLabel.text = Localization.Get("need_level") + " " + carData.LevelRequirement;
-                    // The buy label is only rewritten on the early-access path, so on the
-                    // level-met path it keeps whatever text it had before.
                     this.BuyNowButtonLabel.text = Localization.Get("buy_now") + " " + carData.EarlyAccessPrice + " $";
                 }
             }

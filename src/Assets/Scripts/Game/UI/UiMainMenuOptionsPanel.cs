@@ -20,10 +20,8 @@ namespace Assets.Scripts.Game.UI
             
             UIEventListener.Get(this.OkButton).onClick += this.OkButtonClicked;
 
-            // Both options start as on regardless of the saved flags, and both use the "Sound"
-            // label key.
-            this.SoundOption.Initialize("Sound", "On", "Off", true);
-            this.MusicOption.Initialize("Sound", "On", "Off", true);
+            this.SoundOption.Initialize("Sound", "On", "Off", !this.GameManager.PlayerProgressManager.CurrentSave.DisableSound);
+            this.MusicOption.Initialize("Music", "On", "Off", !this.GameManager.PlayerProgressManager.CurrentSave.DisableMusic);
 
             this.SoundOption.StateSwitch += this.SoundSwitched;
             this.MusicOption.StateSwitch += this.MusicSwitched;
