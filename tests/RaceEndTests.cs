@@ -83,9 +83,9 @@ public class RaceEndTests : GameTest
         Level.PlayerCar.MakeDamage(60);
         Host.Run(0.1f);
         Assert.Equal(Level.OutCars[0].PlayerName, Label("5_player_stat/NameLabel"));
-        Assert.Equal("0", Label("5_player_stat/PointsLabel"));
+        Assert.Equal("40", Label("5_player_stat/PointsLabel"));
         Assert.Equal(Level.OutCars[1].PlayerName, Label("4_player_stat/NameLabel"));
-        Assert.Equal("40", Label("4_player_stat/PointsLabel"));
+        Assert.Equal("50", Label("4_player_stat/PointsLabel"));
         Assert.Equal("70", Label("1_player_stat/PointsLabel"));
         Assert.Equal(Progress.CurrentSave.PlayerName, Label("2_player_stat/NameLabel"));
         Assert.Equal("3", Label("2_player_stat/PlaceLabel"));

@@ -39,6 +39,7 @@ public class RaceSelectTests : GameTest
         Click("RaceSelectPanel(Clone)/BackButton");
         Assert.True(IsOpen("GaragePanel"));
         Assert.False(IsOpen("RaceSelectPanel"));
+        Assert.Single(Progress.OnMoneyChanged.GetInvocationList());
     }
 
     [Theory]

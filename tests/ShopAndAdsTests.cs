@@ -29,6 +29,7 @@ public class ShopAndAdsTests : GameTest
         Click("ShopPanel(Clone)/BackButton");
         Assert.False(IsOpen("ShopPanel"));
         Assert.True(IsOpen("MainPanel"));
+        Assert.Single(Progress.OnMoneyChanged.GetInvocationList());
     }
 
     private void ShowAd()

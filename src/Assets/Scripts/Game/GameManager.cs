@@ -91,9 +91,7 @@ namespace Assets.Scripts.Game {
                 LoadingScreen.SetActive(false);
 
                 if (_mainMenuLoadParams != null) {
-                    if (_mainMenuLoadParams.ContainsKey("XpPointsAdded") || _mainMenuLoadParams.ContainsKey("MoneyAdded")) {
-                        // If only one key is present, indexing the other throws
-                        // KeyNotFoundException.
+                    if (_mainMenuLoadParams.ContainsKey("XpPointsAdded") && _mainMenuLoadParams.ContainsKey("MoneyAdded")) {
                         Debug.LogWarning(_mainMenuLoadParams["XpPointsAdded"] as string + " " + _mainMenuLoadParams["MoneyAdded"]);
                     }
                 }

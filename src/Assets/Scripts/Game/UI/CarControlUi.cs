@@ -54,11 +54,19 @@ namespace Assets.Scripts.Game.UI
         private void RightPressed(GameObject go, bool pressed)
         {
             this._right = pressed;
+            if (!pressed)
+            {
+                this._car.steerInput = 0;
+            }
         }
 
         private void LeftPressed(GameObject go, bool pressed)
         {
             this._left = pressed;
+            if (!pressed)
+            {
+                this._car.steerInput = 0;
+            }
         }
 
         /// <summary>
@@ -74,11 +82,16 @@ namespace Assets.Scripts.Game.UI
             {
                 this._acc = false;
             }
+
+            if (!pressed)
+            {
+                this._car.throttleInput = 0;
+            }
         }
 
         /// <summary>
         /// Starting to brake clears accelerate, so releasing brake does not resume throttle until
-        /// accelerate is pressed again.
+        /// accelerate is pressed again. Releasing brake also ends the braking or reversing.
         /// </summary>
         private void BrakePressed(GameObject go, bool pressed)
         {
@@ -86,6 +99,11 @@ namespace Assets.Scripts.Game.UI
             if (pressed)
             {
                 this._acc = false;
+            }
+            else
+            {
+                this._car.brakeInput = 0;
+                this._car.throttleInput = 0;
             }
         }
 
@@ -119,8 +137,8 @@ namespace Assets.Scripts.Game.UI
                 this.RespawnButton.SetActive(false);
             }
 
-            // Left wins when both are held. When neither is held, steerInput is not written here,
-            // so it keeps its last value.
+            // Left wins when both are held. Releasing a button sets its input back to 0 in its
+            // handler.
             if (this._left)
             {
                 this._car.steerInput = -1;

@@ -45,12 +45,7 @@ namespace Assets.Scripts.Game.UI
             this.LevelProgressBar.value = gameManager.PlayerProgressManager.GetXpNextLevelProgress();
             this.PlayerLevelLabel.text = Localization.Get("level") + " " + this._gameManager.PlayerProgressManager.CurrentSave.XpLevel;
             this.MoneyLabel.text = this.GameManager.PlayerProgressManager.GetRealMoney().ToString();
-            // This lambda is never removed, so each Initialize call adds another money-changed
-            // subscription.
-            this.GameManager.PlayerProgressManager.OnMoneyChanged += () =>
-            {
-                this.MoneyLabel.text = this.GameManager.PlayerProgressManager.GetRealMoney().ToString();
-            };
+            this.GameManager.PlayerProgressManager.OnMoneyChanged += this.MoneyChanged;
 
             UIEventListener.Get(this.LeftArrowButton).onClick += this.PrevClicked;
             UIEventListener.Get(this.RightArrowButton).onClick += this.NextClicked;
@@ -139,6 +134,16 @@ namespace Assets.Scripts.Game.UI
         private void OnLanguageChanged()
         {
             var carData = this.GameManager.GarageManager.GetCurrentCarData();
+        }
+
+        private void MoneyChanged()
+        {
+            this.MoneyLabel.text = this.GameManager.PlayerProgressManager.GetRealMoney().ToString();
+        }
+
+        private void OnDestroy()
+        {
+            this.GameManager.PlayerProgressManager.OnMoneyChanged -= this.MoneyChanged;
         }
     }
 }

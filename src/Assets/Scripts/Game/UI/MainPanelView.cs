@@ -37,10 +37,7 @@ namespace Assets.Scripts.Game.UI
             UIEventListener.Get(this.ShopButton).onClick += this.ShopButtonOnClicked;
             UIEventListener.Get(this.ExitButton).onClick += this.ExitButtonOnClicked;
             this.MoneyLabel.text = this.GameManager.PlayerProgressManager.GetRealMoney().ToString();
-            this.GameManager.PlayerProgressManager.OnMoneyChanged += () =>
-            {
-                this.MoneyLabel.text = this.GameManager.PlayerProgressManager.GetRealMoney().ToString();
-            };
+            this.GameManager.PlayerProgressManager.OnMoneyChanged += this.MoneyChanged;
             this.LanguageButton.Initialize(gameManager);
         }
 
@@ -80,6 +77,16 @@ namespace Assets.Scripts.Game.UI
         private void AddCoinsOnClicked(GameObject go)
         {
             this._gameManager.DisplayManager.ShowView("ShopPanel");
+        }
+
+        private void MoneyChanged()
+        {
+            this.MoneyLabel.text = this.GameManager.PlayerProgressManager.GetRealMoney().ToString();
+        }
+
+        private void OnDestroy()
+        {
+            this.GameManager.PlayerProgressManager.OnMoneyChanged -= this.MoneyChanged;
         }
     }
 }

@@ -63,34 +63,33 @@ namespace Assets.Scripts.Game.UI
                     // The place is PlacesCount minus the car's index in OutCars. This means cars
                     // that went out earlier get a larger place number.
                     int place = this.GameManager.GameLevelManager.PlacesCount - this.GameManager.GameLevelManager.OutCars.IndexOf(first);
-                    if (place == 0)
+                    if (place == 1)
                     {
-                        // Place 0 pays 1000 coins and 80 XP, stepping down to 300 coins and 40 XP
-                        // at place 4. Any other place leaves xp at 0 and leaves _moneyToAdd at its
-                        // previous value.
+                        // Place 1 pays 1000 coins and 80 XP, stepping down to 300 coins and 40 XP
+                        // at place 5, as for the cars still racing.
                         this._moneyToAdd = 1000;
                         xp = 80;
                     }
 
-                    if (place == 1)
+                    if (place == 2)
                     {
                         this._moneyToAdd = 800;
                         xp = 70;
                     }
 
-                    if (place == 2)
+                    if (place == 3)
                     {
                         this._moneyToAdd = 600;
                         xp = 60;
                     }
 
-                    if (place == 3)
+                    if (place == 4)
                     {
                         this._moneyToAdd = 500;
                         xp = 50;
                     }
 
-                    if (place == 4)
+                    if (place == 5)
                     {
                         this._moneyToAdd = 300;
                         xp = 40;

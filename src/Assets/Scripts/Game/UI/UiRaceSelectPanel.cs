@@ -28,8 +28,7 @@ namespace Assets.Scripts.Game.UI
             UIEventListener.Get(BackButton).onClick += BackButtonClicked;
 
             MoneyLabel.text = GameManager.PlayerProgressManager.GetRealMoney().ToString();
-            GameManager.PlayerProgressManager.OnMoneyChanged += () =>
-                MoneyLabel.text = GameManager.PlayerProgressManager.GetRealMoney().ToString();
+            GameManager.PlayerProgressManager.OnMoneyChanged += MoneyChanged;
 
             // Views are matched to races by index. RaceViews needs at least RaceData.Count
             // entries, and views beyond that count are never initialized.
@@ -127,6 +126,11 @@ namespace Assets.Scripts.Game.UI
             }
         }
 
+        private void MoneyChanged()
+        {
+            MoneyLabel.text = GameManager.PlayerProgressManager.GetRealMoney().ToString();
+        }
+
         private void StartRaceClicked(GameObject go)
         {
             GameManager.CreateNewGame(_selectedRace);
@@ -137,6 +141,11 @@ namespace Assets.Scripts.Game.UI
             // Hide destroys this panel and reports it closed before the garage view is shown.
             Hide();
             GameManager.DisplayManager.ShowView("GaragePanel");
+        }
+
+        private void OnDestroy()
+        {
+            GameManager.PlayerProgressManager.OnMoneyChanged -= MoneyChanged;
         }
     }
 }

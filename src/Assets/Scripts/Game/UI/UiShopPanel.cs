@@ -32,8 +32,7 @@ namespace Assets.Scripts.Game.UI
 
             // The label is set now, then kept current by OnMoneyChanged.
             MoneyLabel.text = GameManager.PlayerProgressManager.GetRealMoney().ToString();
-            GameManager.PlayerProgressManager.OnMoneyChanged += () =>
-                MoneyLabel.text = GameManager.PlayerProgressManager.GetRealMoney().ToString();
+            GameManager.PlayerProgressManager.OnMoneyChanged += MoneyChanged;
 
             var items = gameManager.GameInAppController.MoneyItems;
 
@@ -43,6 +42,11 @@ namespace Assets.Scripts.Game.UI
             {
                 ShopItemViews[i].Initialize(items[i], gameManager);
             }
+        }
+
+        private void MoneyChanged()
+        {
+            MoneyLabel.text = GameManager.PlayerProgressManager.GetRealMoney().ToString();
         }
 
         private void ProgressiveVideoAdModeButtonClicked(GameObject go)
@@ -58,6 +62,11 @@ namespace Assets.Scripts.Game.UI
         {
             // Back only closes the shop. No other view is opened, so whatever is underneath stays.
             Hide();
+        }
+
+        private void OnDestroy()
+        {
+            GameManager.PlayerProgressManager.OnMoneyChanged -= MoneyChanged;
         }
     }
 }
