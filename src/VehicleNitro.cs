@@ -22,7 +22,7 @@ public class VehicleNitro : MonoBehaviour
     private void OnEnable()
     {
         // GET RIGIDBODY
-        m_rigidbody = this.GetComponent<Rigidbody>() as Rigidbody;
+        m_rigidbody = this.GetComponent<Rigidbody>();
     }
 
 

@@ -20,7 +20,7 @@ namespace EVP
         private void OnEnable()
         {
             // GET RIGIDBODY
-            m_rigidbody = GetComponent<Rigidbody>() as Rigidbody;
+            m_rigidbody = GetComponent<Rigidbody>();
         }
 
 
