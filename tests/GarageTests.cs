@@ -35,7 +35,7 @@ public class GarageTests : GameTest
         Assert.True(IsActive("CarPlacer/Model_Comet_Garage(Clone)"));
         Assert.False(IsActive("CarPlacer/Model_Snake_Garage(Clone)"));
         Assert.Equal(0.4f, Player.Find("_control/Slider").GetComponent<UISlider>().value, 3);
-        Assert.Equal("Comet", Game.GarageManager.GetCurrenIngameCar());
+        Assert.Equal("Comet", Game.GarageManager.GetCurrentIngameCar());
     }
 
     [Fact]

@@ -79,8 +79,8 @@ public class RaceTests : GameTest
             stuck.position = place;
             Host.Frame();
         }
-        Assert.True(stuckRival.reverse);
-        Assert.All(Level.Cars.OfType<EnemyAi>(), r => Assert.True(r._chaseTime <= 10.1f));
+        Assert.True(stuckRival.Reverse);
+        Assert.All(Level.Cars.OfType<EnemyAi>(), r => Assert.True(r.ChaseTime <= 10.1f));
     }
 
     [Fact]

@@ -77,14 +77,14 @@ namespace Assets.Scripts.Game
             Debug.LogWarning("VideoAdStart");
             if (!_earnPressed)
             {
-                StartCoroutine(ShowAddCoroutine());
+                StartCoroutine(ShowAdCoroutine());
             }
         }
 
         /// <summary>
         /// Only Finished pays out. Skipped and Failed report false and add nothing.
         /// </summary>
-        private void IngameShopViewHandleShowResult(ShowResult result)
+        private void HandleShowResult(ShowResult result)
         {
             switch (result)
             {
@@ -106,7 +106,7 @@ namespace Assets.Scripts.Game
             }
         }
 
-        private IEnumerator ShowAddCoroutine()
+        private IEnumerator ShowAdCoroutine()
         {
             _earnPressed = true;
             //Check if UnityAds ready before calling Show method.
@@ -160,7 +160,7 @@ namespace Assets.Scripts.Game
                     AdWasShown(false);
                 yield break;
             }
-            var options = new ShowOptions() { resultCallback = IngameShopViewHandleShowResult };
+            var options = new ShowOptions() { resultCallback = HandleShowResult };
             Advertisement.Show(_zoneID, options);
 
             // Cleared as soon as Show is requested; the reward arrives later through the callback.

@@ -70,14 +70,14 @@ namespace Assets.Scripts.Game {
             CameraController.target = carGo.transform;
             
             // add player controller, init
-            var wheelsController = carGo.AddComponent<PlayerCarController>();
-            wheelsController.Init(_gameManager, _gameManager.PlayerProgressManager.CurrentSave.PlayerName, WaypointsList);
-            Cars.Add(wheelsController);
-            AllCars.Add(wheelsController);
-            PlayerCar = wheelsController;
+            var playerCar = carGo.AddComponent<PlayerCarController>();
+            playerCar.Init(_gameManager, _gameManager.PlayerProgressManager.CurrentSave.PlayerName, WaypointsList);
+            Cars.Add(playerCar);
+            AllCars.Add(playerCar);
+            PlayerCar = playerCar;
             PlacesCount++;
-            var carAudio = wheelsController.GetComponentInChildren<CarAudio>();
-            var engineSound = wheelsController.GetComponentInChildren<VehicleAudio>();
+            var carAudio = playerCar.GetComponentInChildren<CarAudio>();
+            var engineSound = playerCar.GetComponentInChildren<VehicleAudio>();
             // The template is enabled exactly when the live engine audio is disabled.
             engineSound.audioClipTemplate.enabled = _gameManager.PlayerProgressManager.CurrentSave.DisableSound;
             engineSound.enabled = !_gameManager.PlayerProgressManager.CurrentSave.DisableSound;
@@ -106,11 +106,11 @@ namespace Assets.Scripts.Game {
                 Destroy(enemyGo.GetComponent<VehicleStandardInput>());
 
                 // add ai, init
-                var AI = enemyGo.AddComponent<EnemyAi>();
+                var enemyAi = enemyGo.AddComponent<EnemyAi>();
                 // Each enemy takes a distinct name, so there can be at most six enemy points.
-                AI.Init(_gameManager, NamesManager.GetFreeName(), WaypointsList);
-                Cars.Add(AI);
-                AllCars.Add(AI);
+                enemyAi.Init(_gameManager, NamesManager.GetFreeName(), WaypointsList);
+                Cars.Add(enemyAi);
+                AllCars.Add(enemyAi);
                 PlacesCount++;
                 var carAudio = enemyGo.GetComponentInChildren<CarAudio>();
                 var engineSound = enemyGo.GetComponentInChildren<VehicleAudio>();

@@ -73,7 +73,7 @@ namespace Assets.Scripts.Game {
         /// Stores the garage car without its "_Garage" suffix, for SpawnPlayerCar to read.
         /// </summary>
         public void CreateNewGame(RaceData raceData) {
-            PlayerProgressManager.SetSetting("PlayerCar", GarageManager.GetCurrenIngameCar());
+            PlayerProgressManager.SetSetting("PlayerCar", GarageManager.GetCurrentIngameCar());
 
             DisplayManager.CloseView("RaceSelectPanel");
             LoadingScreen.SetActive(true);

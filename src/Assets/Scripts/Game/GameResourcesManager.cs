@@ -16,7 +16,7 @@ namespace Assets.Scripts.Game {
         }
 
         /// <summary>
-        /// Garage variants use the game name plus "_Garage". GarageManager.GetCurrenIngameCar
+        /// Garage variants use the game name plus "_Garage". GarageManager.GetCurrentIngameCar
         /// relies on that suffix to recover the game name.
         /// </summary>
         private void InitializePaths() {

@@ -55,9 +55,9 @@ namespace Assets.Scripts.Game
 		{
 			if (PlayerPrefs.HasKey("PlayerSaveData"))
 			{
-				string plainText = PlayerPrefs.GetString("PlayerSaveData");
+				string cipherText = PlayerPrefs.GetString("PlayerSaveData");
 				
-				string result = AES.Decrypt(plainText, "SAVE_ENCRYPTION_KEY");
+				string result = AES.Decrypt(cipherText, "SAVE_ENCRYPTION_KEY");
 
 				FillModels(result);
 

@@ -19,12 +19,12 @@ namespace Assets.Scripts.Game.Cars
         [SerializeField]
         private Vector3 _targetWaypoint;
 
-        private Color color;
+        private Color _color;
         private bool _isTurning;
         private Vector3 _lastPosition; 
 
-        public bool reverse;
-        public float _chaseTime;
+        public bool Reverse;
+        public float ChaseTime;
 
         private List<PlayerCarBase> _enemysList; 
 
@@ -58,7 +58,7 @@ namespace Assets.Scripts.Game.Cars
         {
             // Moving less than 1 unit in 2 s counts as stuck. The flag then holds until the next
             // check, so the car reverses for about 2 s.
-            reverse = Vector3.Distance(transform.position, _lastPosition) < 1;
+            Reverse = Vector3.Distance(transform.position, _lastPosition) < 1;
 
             _lastPosition = transform.position;
         }
@@ -86,7 +86,7 @@ namespace Assets.Scripts.Game.Cars
                 if ( UnityEngine.Random.Range( 0 , 100 ) > 70 )
                 {
                     _targetWaypoint = new Vector3(transform.position.x, transform.position.y, transform.position.z - 10);
-                    color = Color.red;
+                    _color = Color.red;
                 }
 
                 // MakeDamage may have wrecked the car, so stop here before any steering.
@@ -114,9 +114,9 @@ namespace Assets.Scripts.Game.Cars
                 return;
             }
 
-            // _chaseTime grows only in frames that reach the end of this method, so a stuck car or
+            // ChaseTime grows only in frames that reach the end of this method, so a stuck car or
             // one in a fast turn retargets later.
-            if (_chaseTime > 10)
+            if (ChaseTime > 10)
             {
                 FindTarget();
                 return;
@@ -135,20 +135,20 @@ namespace Assets.Scripts.Game.Cars
             float delta = Time.deltaTime;
             float velocity = Vehicle.speed;
 
-            Vector3 enemyCar;
+            Vector3 targetDirection;
             
             if(_targetWaypoint != Vector3.one)
             {
-                enemyCar = (_targetWaypoint - CachedTransform.position).normalized;
+                targetDirection = (_targetWaypoint - CachedTransform.position).normalized;
             }
             else
             {
-                enemyCar = (_targetCar.transform.position - CachedTransform.position).normalized;
+                targetDirection = (_targetCar.transform.position - CachedTransform.position).normalized;
             }
 
             // Yaw from the car's heading to the target, folded into -180..180. Its sign matches
             // the sign given to steerInput.
-            Vector3 carEulerAngles = Quaternion.FromToRotation(CachedTransform.forward, enemyCar).eulerAngles;
+            Vector3 carEulerAngles = Quaternion.FromToRotation(CachedTransform.forward, targetDirection).eulerAngles;
             if (carEulerAngles.y > 180)
                 carEulerAngles.y = carEulerAngles.y - 360;
             if (carEulerAngles.y < -180)
@@ -157,7 +157,7 @@ namespace Assets.Scripts.Game.Cars
             // Exactly 0, ±90 or ±180 matches no band, so throttle stays 1 and steering keeps its
             // previous value.
             float throttle = 1f;
-            if (reverse)
+            if (Reverse)
             {
                 throttle = -1.0f;
             } 
@@ -227,11 +227,11 @@ namespace Assets.Scripts.Game.Cars
             }
             else if (carEulerAngles.y > 90 && carEulerAngles.y < 180)
             {
-                float steerCoefNegative = (carEulerAngles.y / 180);
+                float steerCoefPositive = (carEulerAngles.y / 180);
 
                 if (velocity > 30)
                 {
-                    MakeFastTurn(180 * steerCoefNegative);
+                    MakeFastTurn(180 * steerCoefPositive);
                     return;
                 }
 
@@ -247,11 +247,11 @@ namespace Assets.Scripts.Game.Cars
 
             Vehicle.throttleInput = throttle;
 
-            _chaseTime += delta;
+            ChaseTime += delta;
 
             if (_targetWaypoint != Vector3.one)
             {
-                Debug.DrawLine(transform.position, _targetWaypoint, color);
+                Debug.DrawLine(transform.position, _targetWaypoint, _color);
             }
             else
             {
@@ -319,14 +319,14 @@ namespace Assets.Scripts.Game.Cars
                     // Choosing a waypoint leaves _targetCar as it was. The waypoint list must not
                     // be empty.
                     _targetWaypoint = _waypointsList[Random.Range(0, _waypointsList.Count)];
-                    color = Color.cyan;
+                    _color = Color.cyan;
                 }
             } 
             else
             {
                 _targetCar = GameManager.GameLevelManager.PlayerCar;
             }
-            _chaseTime = 0;
+            ChaseTime = 0;
 		}
 
         /// <summary>

@@ -79,7 +79,7 @@ namespace Assets.Scripts.Game.Garage {
         /// Cuts at the first underscore: "Snake_Garage" becomes "Snake". A game name that contains
         /// an underscore would be cut short.
         /// </summary>
-        public string GetCurrenIngameCar() {
+        public string GetCurrentIngameCar() {
             return CurrentCar.Remove(CurrentCar.IndexOf("_"));
         }
 

@@ -9,27 +9,27 @@ namespace Assets.Scripts.Game.Tools
 		public Vector2 offset;
 
 		private UIProgressBar _uiProgressBar;
-		private float width;
-		private float height;
-		private Camera Camera;
+		private float _width;
+		private float _height;
+		private Camera _camera;
 
 		void Start()
 		{
 			_uiProgressBar = GetComponent<UIProgressBar>();
-			width = Screen.width;
-			height = Screen.height;
-			Camera = FindObjectOfType<VehicleCameraController>().GetComponent<Camera>();
+			_width = Screen.width;
+			_height = Screen.height;
+			_camera = FindObjectOfType<VehicleCameraController>().GetComponent<Camera>();
 		}
 
 		void Update()
 		{
 			if (target != null && _uiProgressBar != null)
 			{
-				float realScreenRateW = width / height;
+				float realScreenRateW = _width / _height;
 
-				var screenPoint = Camera.WorldToScreenPoint(target.transform.position);
+				var screenPoint = _camera.WorldToScreenPoint(target.transform.position);
 
-				if (screenPoint.x < 0 || screenPoint.y < 0 || screenPoint.x > width || screenPoint.y > height || screenPoint.z < 0)
+				if (screenPoint.x < 0 || screenPoint.y < 0 || screenPoint.x > _width || screenPoint.y > _height || screenPoint.z < 0)
 				{
 					_uiProgressBar.alpha = 0;
 					ChildSetActive(false);
@@ -39,8 +39,8 @@ namespace Assets.Scripts.Game.Tools
 				_uiProgressBar.alpha = 1f;
 				ChildSetActive(true);
 
-				float percX = screenPoint.x / width;
-				float percY = screenPoint.y / height;
+				float percX = screenPoint.x / _width;
+				float percY = screenPoint.y / _height;
 
 				float srcHeight = UIRoot.list[0].activeHeight / 2f;
 				float srcWidth = srcHeight * realScreenRateW;

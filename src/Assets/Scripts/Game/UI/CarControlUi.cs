@@ -30,7 +30,7 @@ namespace Assets.Scripts.Game.UI
 
         private bool _acc;
 
-        private bool _break;
+        private bool _brake;
 
         private bool _initialized;
 
@@ -74,7 +74,7 @@ namespace Assets.Scripts.Game.UI
         /// </summary>
         private void AccPressed(GameObject go, bool pressed)
         {
-            if (!this._break)
+            if (!this._brake)
             {
                 this._acc = pressed;
             }
@@ -95,7 +95,7 @@ namespace Assets.Scripts.Game.UI
         /// </summary>
         private void BrakePressed(GameObject go, bool pressed)
         {
-            this._break = pressed;
+            this._brake = pressed;
             if (pressed)
             {
                 this._acc = false;
@@ -150,7 +150,7 @@ namespace Assets.Scripts.Game.UI
 
             // Braking at zero or negative speed becomes reverse throttle, so holding brake first
             // stops the car and then backs it up.
-            if (this._break)
+            if (this._brake)
             {
                 if (this._car.speed <= 0)
                 {

@@ -19,18 +19,18 @@ namespace Assets.Scripts.Game.UI
 
         private GameManager _gameManager;
 
-        private List<string> languages;
+        private List<string> _languages;
 
-        private Dictionary<string, string> langToFlags;
+        private Dictionary<string, string> _langToFlags;
 
         private string _currentLanguage;
 
         public void Initialize(GameManager gameManager)
         {
             this._gameManager = gameManager;
-            // The order here sets the cycle order. Each name must also be a key in langToFlags, or
+            // The order here sets the cycle order. Each name must also be a key in _langToFlags, or
             // Refresh throws.
-            this.languages = new List<string>()
+            this._languages = new List<string>()
                                  {
                                      "Russian",
                                      "English",
@@ -43,7 +43,7 @@ namespace Assets.Scripts.Game.UI
                                      "Turkish"
                                  };
 
-            this.langToFlags = new Dictionary<string, string>()
+            this._langToFlags = new Dictionary<string, string>()
                                    {
                                        { "Russian", "Flag_Russia" },
                                        { "English", "Flag_UsEng" },
@@ -68,14 +68,14 @@ namespace Assets.Scripts.Game.UI
         {
             // An unknown current language gives index -1, which becomes 0, so the cycle restarts
             // at Russian. After the last entry it wraps to the first.
-            var index = this.languages.IndexOf(this._currentLanguage);
+            var index = this._languages.IndexOf(this._currentLanguage);
             index++;
-            if (index >= this.languages.Count)
+            if (index >= this._languages.Count)
             {
                 index = 0;
             }
 
-            this._currentLanguage = this.languages[index];
+            this._currentLanguage = this._languages[index];
             Localization.language = this._currentLanguage;
             this.Refresh();
             // The choice is saved right away. Listeners are notified only after the label has
@@ -91,7 +91,7 @@ namespace Assets.Scripts.Game.UI
         private void Refresh()
         {
             this.LanguageLabel.text = Localization.Get("change_language");
-            this.FlagSprite.spriteName = this.langToFlags[this._currentLanguage];
+            this.FlagSprite.spriteName = this._langToFlags[this._currentLanguage];
         }
     }
 }
